@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's scene objects and the player loop that drives them: objects,
-// components, the hierarchy, the lifecycle messages (Awake, OnEnable, Start, Update, LateUpdate),
-// engine coroutines, input, time and Destroy. No rendering, physics or sound device.
+// components, the hierarchy, the lifecycle messages (Awake, OnEnable, Start, Update, LateUpdate,
+// OnDisable), engine coroutines, input, time and Destroy. No rendering, physics or sound device.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -77,6 +77,12 @@ namespace UnityEngine
         {
             if (!awoken) { awoken = true; Send("Awake"); }
             if (!live && Enabled && gameObject.activeInHierarchy) { live = true; Send("OnEnable"); }
+        }
+
+        /// <summary>OnDisable for a live component whose object goes inactive or is destroyed.</summary>
+        internal void Deactivate()
+        {
+            if (live) { live = false; Send("OnDisable"); }
         }
 
         internal virtual bool Enabled { get { return true; } }
@@ -173,7 +179,7 @@ namespace UnityEngine
 
         void Sleep()
         {
-            foreach (Component c in components) c.live = false;
+            foreach (Component c in components) c.Deactivate();
             PlayerLoop.routines.RemoveAll(r => r.owner.gameObject == this);
             foreach (Transform child in transform.children) child.gameObject.Sleep();
         }
@@ -211,7 +217,7 @@ namespace UnityEngine
         {
             destroyed = true;
             all.Remove(this);
-            foreach (Component c in components) c.destroyed = true;
+            foreach (Component c in components) { c.Deactivate(); c.destroyed = true; }
             PlayerLoop.routines.RemoveAll(r => r.owner.gameObject == this);
             foreach (Transform child in transform.children.ToArray()) child.gameObject.Dispose();
         }
@@ -362,7 +368,7 @@ namespace UnityEngine
             foreach (Object o in destroys.ToArray())
             {
                 if (o is GameObject go) { go.transform.SetParent(null); go.Dispose(); }
-                else if (o is Component c) { c.destroyed = true; c.gameObject.Remove(c); }
+                else if (o is Component c) { c.Deactivate(); c.destroyed = true; c.gameObject.Remove(c); }
             }
             destroys.Clear();
             Input.released.Clear();

@@ -7,24 +7,33 @@ namespace MEC
 {
     public enum Segment { Update, LateUpdate }
 
+    /// <summary>Names one running coroutine, so that it can be stopped.</summary>
+    public struct CoroutineHandle { internal int id; }
+
     public static class Timing
     {
         class Routine
         {
             public IEnumerator<float> steps;
             public Segment segment;
+            public int id;
         }
 
         static readonly List<Routine> s_Routines = new List<Routine>();
+        static int s_LastId;
 
         public static float LocalTime { get { return Time.time; } }
 
         /// <summary>Runs the first step at once; the rest in the frame step when their time has come.</summary>
-        public static void RunCoroutine(IEnumerator<float> coroutine, Segment segment = Segment.Update)
+        public static CoroutineHandle RunCoroutine(IEnumerator<float> coroutine, Segment segment = Segment.Update)
         {
-            Routine r = new Routine { steps = coroutine, segment = segment };
+            Routine r = new Routine { steps = coroutine, segment = segment, id = ++s_LastId };
             if (Next(r)) s_Routines.Add(r);
+            return new CoroutineHandle { id = r.id };
         }
+
+        /// <summary>Stops the coroutine before its next step; an ended or empty handle stops nothing.</summary>
+        public static void KillCoroutines(CoroutineHandle handle) { s_Routines.RemoveAll(r => r.id == handle.id); }
 
         /// <summary>The time at which the coroutine that yields it resumes.</summary>
         public static float WaitForSeconds(float waitTime) { return LocalTime + waitTime; }
@@ -32,7 +41,7 @@ namespace MEC
         internal static void Run(Segment segment)
         {
             foreach (Routine r in s_Routines.ToArray())
-                if (r.segment == segment && Time.time + 1e-4f >= r.steps.Current && !Next(r)) s_Routines.Remove(r);
+                if (s_Routines.Contains(r) && r.segment == segment && Time.time + 1e-4f >= r.steps.Current && !Next(r)) s_Routines.Remove(r);
         }
 
         static bool Next(Routine r)
