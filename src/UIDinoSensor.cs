@@ -10,6 +10,7 @@ public class UIDinoSensor : MonoBehaviour
 {
     public static bool isSensoring;
     private RectTransform m_RectTransform;
+    private CoroutineHandle m_hSlide;
 
     void Awake () {
 		m_RectTransform = transform.GetComponent <RectTransform> ();
@@ -18,12 +19,14 @@ public class UIDinoSensor : MonoBehaviour
 
     public void Button_DinoSensor ()
     {
+        // A slide still running is stopped, so the new one turns the panel back from where it is.
+        Timing.KillCoroutines(m_hSlide);
         if ( isSensoring == true ) {
             isSensoring = false;
-            Timing.RunCoroutine(Disable_Sensor());
+            m_hSlide = Timing.RunCoroutine(Disable_Sensor());
         }else {
             isSensoring = true;
-            Timing.RunCoroutine(Enable_Sensor());
+            m_hSlide = Timing.RunCoroutine(Enable_Sensor());
         }
     }
 
@@ -42,8 +45,6 @@ public class UIDinoSensor : MonoBehaviour
 
     IEnumerator<float> Enable_Sensor ()
     {
-        // Runs concurrently with any unfinished Disable_Sensor, since toggling starts a new
-        // coroutine without stopping the old one.
         while ( m_RectTransform.anchoredPosition.x < 0 ) {
 
             var movepos2 = new Vector2 (m_RectTransform.anchoredPosition.x + 9, m_RectTransform.anchoredPosition.y - 9);

@@ -8,6 +8,7 @@ public class UIInfoCtrl : MonoBehaviour
     public static bool isInfoOn;
 
     private RectTransform m_RectTransform;
+    private CoroutineHandle m_hSlide;
 
     void Awake () {
         isInfoOn = true;
@@ -31,13 +32,15 @@ public class UIInfoCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Guarded by the static flag so repeated calls do not start overlapping slides.
+    /// Guarded by the static flag so repeated calls do not start overlapping slides; a slide the
+    /// other way that is still running is stopped.
     /// </summary>
     public void Set_Disable ()
     {
         if (isInfoOn != false) {
             isInfoOn = false;
-            Timing.RunCoroutine(Disable_Info());
+            Timing.KillCoroutines(m_hSlide);
+            m_hSlide = Timing.RunCoroutine(Disable_Info());
         }
     }
 
@@ -47,7 +50,8 @@ public class UIInfoCtrl : MonoBehaviour
             isInfoOn = true;
             // Hidden at once so the button is gone before the panel slides back.
             obj_InfoButton.SetActive(false);
-            Timing.RunCoroutine(Enable_Info());
+            Timing.KillCoroutines(m_hSlide);
+            m_hSlide = Timing.RunCoroutine(Enable_Info());
         }
     }
 

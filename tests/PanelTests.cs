@@ -14,6 +14,10 @@ public class PanelTests : GameTest
         Assert.Equal(new Vector2(-90f, 90f), Anchored(GAME + "Panel_Sensor"));
         Run("call \"" + GAME + "Panel_Sensor\" Button_DinoSensor", "tick 0.6");
         Assert.Equal(Vector2.zero, Anchored(GAME + "Panel_Sensor"));
+
+        // Pressed again halfway out, it turns back from where it is.
+        Run("call \"" + GAME + "Panel_Sensor\" Button_DinoSensor", "tick 0.2", "call \"" + GAME + "Panel_Sensor\" Button_DinoSensor", "tick 0.6");
+        Assert.Equal(Vector2.zero, Anchored(GAME + "Panel_Sensor"));
     }
 
     [Fact]
@@ -27,6 +31,11 @@ public class PanelTests : GameTest
         Assert.False(Find(GAME + "Btn_Info").activeSelf);
         Run("tick 0.6");
         Assert.Equal(Vector2.zero, Anchored(GAME + "Panel_Info"));
+
+        // Called back near the end of its slide away, it comes back and its button stays hidden.
+        Run("call \"" + GAME + "Panel_Info\" Set_Disable", "tick 0.5", "call \"" + GAME + "Panel_Info\" Set_Enable", "tick 0.6");
+        Assert.Equal(Vector2.zero, Anchored(GAME + "Panel_Info"));
+        Assert.False(Find(GAME + "Btn_Info").activeSelf);
     }
 
     [Fact]
