@@ -4,16 +4,16 @@ using UnityEngine;
 public class VisionCtrl : MonoBehaviour {
 
 	/// <summary>
-	/// Saves each material's original color and shader so they can be put back; sized for two
-	/// materials per renderer.
+	/// Saves each material's original color and shader so they can be put back; sized for the
+	/// renderer's materials.
 	/// </summary>
 	public class RenderHitRef {
 		public Color[] srcColors;
 		public Shader[] srcShaders;
 
-		public RenderHitRef () {
-			srcColors = new Color[2];
-			srcShaders = new Shader[2];
+		public RenderHitRef (int materialCount) {
+			srcColors = new Color[materialCount];
+			srcShaders = new Shader[materialCount];
 		}
 	}
 
@@ -51,7 +51,7 @@ public class VisionCtrl : MonoBehaviour {
 	}
 
 	void Set_Transparent (Renderer renderer) {
-        RenderHitRef myref = new RenderHitRef ();
+        RenderHitRef myref = new RenderHitRef (renderer.sharedMaterials.Length);
 
 
 		// A renderer already faded is skipped so its saved originals are not overwritten with
@@ -69,8 +69,19 @@ public class VisionCtrl : MonoBehaviour {
 		for (int i = 0; i < renderer.sharedMaterials.Length; i++) {
 			if (renderer.sharedMaterials [i].HasProperty (strColor)) {
 				myref.srcColors [i] = renderer.sharedMaterials [i].color;
+			} else {
+				// No colour to keep: the faded material shows its own texture untinted.
+				myref.srcColors [i] = Color.white;
 			}
 			myref.srcShaders [i] = renderer.sharedMaterials [i].shader;
+			// A material that another renderer inside has faded already keeps that renderer's originals.
+			foreach (KeyValuePair<Renderer, RenderHitRef> hit in m_HitList) {
+				int j = System.Array.IndexOf (hit.Key.sharedMaterials, renderer.sharedMaterials [i]);
+				if (j >= 0 && hit.Value != myref) {
+					myref.srcColors [i] = hit.Value.srcColors [j];
+					myref.srcShaders [i] = hit.Value.srcShaders [j];
+				}
+			}
 			renderer.sharedMaterials [i].shader = Shader.Find (strShader);
             Color tColor = myref.srcColors[i];
             tColor.a = 0.3f;

@@ -118,5 +118,21 @@ public class EffectTests : GameTest
         Run("call Player/Vision OnTriggerExit Rock");
         Assert.Equal("Standard", stone.shader.name);
         Assert.Equal(new Color(0.5f, 0.5f, 0.5f), stone.color);
+
+        // A third material fades and comes back as well.
+        Renderer rock = Get<Renderer>("Rock");
+        Material glint = new Material(Shader.Find("Standard")) { color = new Color(1f, 1f, 0f) };
+        rock.sharedMaterials = new[] { stone, rock.sharedMaterials[1], glint };
+        Run("call Player/Vision OnTriggerEnter Rock");
+        Assert.Equal(new Color(1f, 1f, 0f, 0.3f), glint.color);
+        Run("call Player/Vision OnTriggerExit Rock");
+        Assert.Equal(new Color(1f, 1f, 0f), glint.color);
+
+        // Two rocks share the materials: both in, then out one after the other, and they come back.
+        Object.Instantiate(Find("Rock")).transform.SetParent(rock.transform);
+        Run("call Player/Vision OnTriggerEnter Rock", "call Player/Vision OnTriggerEnter Rock/Rock(Clone)",
+            "call Player/Vision OnTriggerExit Rock", "call Player/Vision OnTriggerExit Rock/Rock(Clone)");
+        Assert.Equal("Standard", stone.shader.name);
+        Assert.Equal(new Color(0.5f, 0.5f, 0.5f), stone.color);
     }
 }
