@@ -84,8 +84,9 @@ public class DamageDigitCtrl : MonoBehaviour
         // ticks.
         Set_Scale(m_iDigitIndex, 2f / damageDigits[m_iDigitIndex].myTransform.parent.localScale.x);
         
-        // Index 2 or 3 (MISS!, DODGE) shows only the label, with no number or combo.
-        if (textIdx > 1)
+        // Index 2 or 3 (MISS!, DODGE), or a value of 10000 or more, shows only the label, with no
+        // number or combo.
+        if (textIdx > 1 || _value >= 10000)
         {
             damageDigits[m_iDigitIndex].ComboText.gameObject.SetActive(false);
             damageDigits[m_iDigitIndex].DamageText.gameObject.SetActive(false);
@@ -104,8 +105,10 @@ public class DamageDigitCtrl : MonoBehaviour
         }
         Set_Texts(m_iDigitIndex, textIdx);
 
-        Timing.RunCoroutine(Do_DigitCtrl(m_iDigitIndex));
-        // Seven digit objects are reused in rotation. The eighth call takes over the oldest one.
+        // Seven digit objects are reused in rotation. The eighth call takes over the oldest one and
+        // stops its countdown.
+        Timing.KillCoroutines(damageDigits[m_iDigitIndex].ctrlHandle);
+        damageDigits[m_iDigitIndex].ctrlHandle = Timing.RunCoroutine(Do_DigitCtrl(m_iDigitIndex));
         m_iDigitIndex = (m_iDigitIndex + 1) % 7;
     }
 
@@ -155,6 +158,7 @@ public class DamageDigitCtrl : MonoBehaviour
         public TextMeshPro ComboText;
         public Vector3 scaleVector;
         public float existedTime;
+        public CoroutineHandle ctrlHandle;
 
         public DamageDigits(Transform _transform)
         {
