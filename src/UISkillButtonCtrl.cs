@@ -18,6 +18,8 @@ public class UISkillButtonCtrl : MonoBehaviour {
 	private float m_fTime_Delay;
 	private float m_fTime_Effect;
 	private float m_fSizeFactor;
+	private CoroutineHandle m_hPressed;
+	private CoroutineHandle m_hCharge;
 
 	private void Awake () {
 
@@ -70,10 +72,14 @@ public class UISkillButtonCtrl : MonoBehaviour {
 
 		txt_Time.text = ((int)m_fTime_Pressed).ToString ();
 
-		Timing.RunCoroutine (Do_Charge ());
+		// A zero delay may have ended the last cooldown before its coroutine saw it: stop that one.
+		Timing.KillCoroutines (m_hCharge);
+		m_hCharge = Timing.RunCoroutine (Do_Charge ());
 
 		eff_Pressed.SetActive (true);
-		Timing.RunCoroutine (Do_Pressed ());
+		Timing.KillCoroutines (m_hPressed);
+		m_fTime_Effect = 0f;
+		m_hPressed = Timing.RunCoroutine (Do_Pressed ());
 		m_fSizeFactor = 1f;
 		eff_Pressed.transform.localScale = new Vector2 (m_fSizeFactor, m_fSizeFactor);
 
@@ -116,7 +122,9 @@ public class UISkillButtonCtrl : MonoBehaviour {
 		m_fTime_Pressed = (float)0f;
 
 		eff_Pressed.SetActive (true);
-		Timing.RunCoroutine (Do_Pressed ());	// execute effect
+		// An effect still running goes on from where it is, stepped by this one coroutine only.
+		Timing.KillCoroutines (m_hPressed);
+		m_hPressed = Timing.RunCoroutine (Do_Pressed ());	// execute effect
 
 	}
 

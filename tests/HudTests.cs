@@ -139,6 +139,10 @@ public class HudTests : GameTest
         Assert.Contains("returned False", Run(SKILL + "0"));
         Assert.False(Get<Image>(GAME + "Panel_Buttons/Panel_Skill_1/Img_Mask").enabled);
         Assert.True(Get<Button>(GAME + "Panel_Buttons/Panel_Skill_1/Btn_Skill").interactable);
+
+        // Pressed again at once, the new cooldown runs its full time.
+        Run(SKILL + "3", "tick 2.5");
+        Assert.True(Get<Image>(GAME + "Panel_Buttons/Panel_Skill_1/Img_Mask").enabled);
     }
 
     [Fact]
