@@ -10,6 +10,7 @@ public class DinoSensorCtrl : MonoBehaviour {
 
     private RectTransform m_RectTransform;
     private RectTransform rect_VisionImage;
+    private CoroutineHandle m_hDirection;
 
     /// <summary>
     /// Published as a static delegate so other scripts can place creature markers without holding a
@@ -28,7 +29,12 @@ public class DinoSensorCtrl : MonoBehaviour {
         // No radar rotation during the opening; once the game leaves that state the coroutine only
         // starts again on the next enable.
         if (GameManager.m_iGameState.Equals(GameManager.GAME_STATE.OPENING)) return;
-        Timing.RunCoroutine(Check_Direction(), Segment.LateUpdate);
+        m_hDirection = Timing.RunCoroutine(Check_Direction(), Segment.LateUpdate);
+    }
+
+    // MEC coroutines outlive their object, so the rotation stops here and starts anew on the next enable.
+    private void OnDisable() {
+        Timing.KillCoroutines(m_hDirection);
     }
 
     private IEnumerator<float> Check_Direction() {
