@@ -32,7 +32,8 @@ public class DinoSensorCtrl : MonoBehaviour {
         m_hDirection = Timing.RunCoroutine(Check_Direction(), Segment.LateUpdate);
     }
 
-    // MEC coroutines outlive their object, so the rotation stops here and starts anew on the next enable.
+    // MEC coroutines outlive their object, so the rotation stops here and starts anew on the next
+    // enable.
     private void OnDisable() {
         Timing.KillCoroutines(m_hDirection);
     }

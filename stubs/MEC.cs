@@ -8,7 +8,7 @@ namespace MEC
     public enum Segment { Update, LateUpdate }
 
     /// <summary>Names one running coroutine, so that it can be stopped.</summary>
-    public struct CoroutineHandle { internal int id; }
+    public struct CoroutineHandle { internal object routine; }
 
     public static class Timing
     {
@@ -16,24 +16,22 @@ namespace MEC
         {
             public IEnumerator<float> steps;
             public Segment segment;
-            public int id;
         }
 
         static readonly List<Routine> s_Routines = new List<Routine>();
-        static int s_LastId;
 
         public static float LocalTime { get { return Time.time; } }
 
         /// <summary>Runs the first step at once; the rest in the frame step when their time has come.</summary>
         public static CoroutineHandle RunCoroutine(IEnumerator<float> coroutine, Segment segment = Segment.Update)
         {
-            Routine r = new Routine { steps = coroutine, segment = segment, id = ++s_LastId };
+            Routine r = new Routine { steps = coroutine, segment = segment };
             if (Next(r)) s_Routines.Add(r);
-            return new CoroutineHandle { id = r.id };
+            return new CoroutineHandle { routine = r };
         }
 
         /// <summary>Stops the coroutine before its next step; an ended or empty handle stops nothing.</summary>
-        public static void KillCoroutines(CoroutineHandle handle) { s_Routines.RemoveAll(r => r.id == handle.id); }
+        public static void KillCoroutines(CoroutineHandle handle) { s_Routines.Remove(handle.routine as Routine); }
 
         /// <summary>The time at which the coroutine that yields it resumes.</summary>
         public static float WaitForSeconds(float waitTime) { return LocalTime + waitTime; }
