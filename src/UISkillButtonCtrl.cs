@@ -66,7 +66,7 @@ public class UISkillButtonCtrl : MonoBehaviour {
 		btn_Skill.interactable = false;
 
 		img_Mask.enabled = true;
-		img_Mask.fillAmount = (float)1f;
+		img_Mask.fillAmount = 1f;
 		m_fTime_Pressed = m_fTime_Delay;
 		txt_Time.enabled = true;
 
@@ -119,7 +119,7 @@ public class UISkillButtonCtrl : MonoBehaviour {
 
 		btn_Skill.interactable = true;
 
-		m_fTime_Pressed = (float)0f;
+		m_fTime_Pressed = 0f;
 
 		eff_Pressed.SetActive (true);
 		// An effect still running goes on from where it is, stepped by this one coroutine only.
