@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// Forwards touch input on the guide image to the player: down, a local position on each move, and
 /// up.
 /// </summary>
-public class UIMoveStick : MonoBehaviour, IPointerDownHandler, IEventSystemHandler, IPointerUpHandler, IDragHandler
+public class UIMoveStick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
 {
     private delegate bool dlg_SetStickDown();
     private dlg_SetStickDown set_StickDown;
