@@ -119,7 +119,7 @@ public class DamageDigitCtrl : MonoBehaviour
         damageDigits[_idx].myTransform.localScale = Vector3.Lerp(damageDigits[_idx].myTransform.localScale, damageDigits[_idx].scaleVector, 1.5f);
     }
 
-    private void Set_Digits(int _idx, int digit, Color colorIdx)
+    private void Set_Digits(int _idx, int digit, Color _color)
     {
         damageDigits[_idx].DamageText.gameObject.SetActive(true);
         // A negative value is shown with "+", and a positive value as damage with "-".
@@ -128,7 +128,7 @@ public class DamageDigitCtrl : MonoBehaviour
         else
             damageDigits[_idx].DamageText.text = "-" + digit;
         
-        damageDigits[_idx].DamageText.color = colorIdx;
+        damageDigits[_idx].DamageText.color = _color;
     }
 
     private void Set_Texts(int _idx, int textIdx)
