@@ -60,11 +60,11 @@ public class UIGameOver : MonoBehaviour
     {
         // Scale grows 0.1 per step from 0.1, so about nine steps of 0.05 s reach 1.
         while (rect_GameOver.localScale.x < 1) {
-            float index = rect_GameOver.localScale.x + 0.1f;
-            rect_GameOver.localScale = Vector2.Lerp ( rect_GameOver.localScale, new Vector2 (index, index), 1.0f);
-            // As index rises to 1 the overlay shifts from teal toward red and its alpha climbs to
+            float fScale = rect_GameOver.localScale.x + 0.1f;
+            rect_GameOver.localScale = Vector2.Lerp ( rect_GameOver.localScale, new Vector2 (fScale, fScale), 1.0f);
+            // As the scale rises to 1 the overlay shifts from teal toward red and its alpha climbs to
             // 0.5.
-            m_Image.color = Color.Lerp(m_Image.color, new Color (index, 0.5f - (index * 0.5f), 0.5f - (index * 0.5f), (index * 0.5f)), 1.0f);
+            m_Image.color = Color.Lerp(m_Image.color, new Color (fScale, 0.5f - (fScale * 0.5f), 0.5f - (fScale * 0.5f), (fScale * 0.5f)), 1.0f);
             yield return Timing.WaitForSeconds(0.05f);
         }
     }
