@@ -52,12 +52,12 @@ public class DinoSensorCtrl : MonoBehaviour {
     }
 
     private RectTransform Create_DinoImage(GameManager.DINO_IDX dinoIndex, float _x, float _y) {
-        GameObject _spaceEmt = Instantiate(prefab_ImgDino);
+        GameObject _imgDino = Instantiate(prefab_ImgDino);
 
-        _spaceEmt.GetComponent<Image>().sprite = spr_Faces[GameManager.m_DinoTypes[dinoIndex]];
+        _imgDino.GetComponent<Image>().sprite = spr_Faces[GameManager.m_DinoTypes[dinoIndex]];
 
-        RectTransform _rcTrans = _spaceEmt.GetComponent<RectTransform>();
-        _spaceEmt.transform.SetParent(transform);
+        RectTransform _rcTrans = _imgDino.GetComponent<RectTransform>();
+        _imgDino.transform.SetParent(transform);
         // World offsets are scaled to 67 percent to fit the radar; (30, 15) becomes (20.1, 10.05).
         _rcTrans.localPosition = new Vector3(_x * 0.67f, _y * 0.67f, 0);
 
