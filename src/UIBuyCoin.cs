@@ -87,9 +87,9 @@ public class UIBuyCoin : MonoBehaviour
         pop_BuyConfirm.SetActive(true);
 
         int iLanguage = PlayerPrefs.GetInt("Language");
-        Text txt_BtnAsk = pop_BuyConfirm.transform.Find("Panel_Ask/Txt_Ask").GetComponent<Text>();
-        txt_BtnAsk.font = GameManager.myFonts[iLanguage];
-        txt_BtnAsk.fontSize = 28 - 4 * iLanguage;
+        Text txt_Ask = pop_BuyConfirm.transform.Find("Panel_Ask/Txt_Ask").GetComponent<Text>();
+        txt_Ask.font = GameManager.myFonts[iLanguage];
+        txt_Ask.fontSize = 28 - 4 * iLanguage;
 
         if (iLanguage.Equals(0))
         {
